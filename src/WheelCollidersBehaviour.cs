@@ -37,6 +37,7 @@ public class WheelCollidersBehaviour : MonoBehaviour {
         {
             
             flag = false;
+            CancelInvoke("ScoreIncrementStop");
             if (!onDrift)
             {
                 
@@ -88,6 +89,7 @@ public class WheelCollidersBehaviour : MonoBehaviour {
             if (canStopScore)
             {
                 CancelInvoke("ScoreIncrement");
+                CancelInvoke("ScoreIncrementStop");
                 canDriftCount = true;
                 driftTimeStop = Time.time;
                 onDrift = false;
@@ -124,7 +126,11 @@ public class WheelCollidersBehaviour : MonoBehaviour {
     public void ScoreCurrentReset()
     {
         // Drops the current points without adding them to scoreTotal.
-        canStopScore = true;
+        canStopScore = false;
+        CancelInvoke("ScoreIncrement");
+        CancelInvoke("ScoreIncrementStop");
+        canDriftCount = true;
+        flag1 = false;
         onDrift = false;
         scoreCurrent = 0;
         scoreRate = 0;

@@ -52,7 +52,7 @@ public class GameTests
         Assert.Equal(4, Program.wheels.scoreCurrent);
         Play("wait 0.06");
         Assert.Equal(8, Program.wheels.scoreCurrent);
-        Play("grip", "wait 0.7");
+        Play("grip", "wait 0.1", "slide 0.4", "wait 0.5", "grip", "wait 0.7");
         Assert.Equal(0, Program.wheels.scoreTotal);
         int points = Program.wheels.scoreCurrent;
         Play("wait 0.12");
@@ -89,8 +89,11 @@ public class GameTests
         Assert.Equal(0, Program.wheels.scoreCurrent);
         Assert.Equal("", Program.score.scoreTextCurrent.text);
         Assert.Equal("", Program.score.scoreTextRatio.text);
-        Play("grip", "wait 1");
+        Play("wait 0.1");
+        Assert.Equal(8, Program.wheels.scoreCurrent);
+        Play("grip", "wait 0.1", "crash", "wait 1", "slide 0.4", "wait 0.1", "grip", "wait 0.1");
         Assert.Equal(0, Program.wheels.scoreTotal);
+        Assert.NotEqual(0, Program.wheels.scoreCurrent);
     }
 
     [Fact]
@@ -122,5 +125,7 @@ public class GameTests
         Assert.Equal(total, Program.wheels.scoreTotal);
         Play("grip", "wait 0.02");
         Assert.True(Program.wheels.scoreTotal > total);
+        Play("brake 0", "wait 1", "slide 0.4", "wait 0.1", "grip", "wait 0.1");
+        Assert.NotEqual(0, Program.wheels.scoreCurrent);
     }
 }
