@@ -13,8 +13,8 @@ public class WheelCollidersBehaviour : MonoBehaviour {
     public ScoreBehaviour scoreBehaviour;
     private bool onDrift;
     private bool canStopScore = false;
-    private bool flag = false;
-    private bool flag1 = false;
+    private bool stopQueued = false;
+    private bool driftCounted = false;
     private float driftFrictionTreshhold = 1f;
     public float driftTimeStart = 0;
     public float driftTimeStop = 0;
@@ -36,7 +36,7 @@ public class WheelCollidersBehaviour : MonoBehaviour {
 		if(WheelColliders[3].onDrift && carController.brakeInput == 0f)
         {
             
-            flag = false;
+            stopQueued = false;
             CancelInvoke("ScoreIncrementStop");
             if (!onDrift)
             {
@@ -53,11 +53,11 @@ public class WheelCollidersBehaviour : MonoBehaviour {
             driftTimeDuration = Time.time - driftTimeStart;
             // One combo step per change of direction: canDriftCount re-arms when the yaw rate
             // changes sign or the drift ends.
-            if (!flag1 && canDriftCount)
+            if (!driftCounted && canDriftCount)
             {
                 canDriftCount = false;
                 driftCount += 1;
-                flag1 = true;
+                driftCounted = true;
             }
             
         }
@@ -65,13 +65,13 @@ public class WheelCollidersBehaviour : MonoBehaviour {
         {
             if ((carRotateSide < 0f && carRigid.angularVelocity.y > 0f) || (carRotateSide > 0f && carRigid.angularVelocity.y < 0f))
             {
-                if (!flag)
+                if (!stopQueued)
                 {
                     
                     canDriftCount = true;
                 }
             }
-            flag1 = false;
+            driftCounted = false;
             carRotateSide = carRigid.angularVelocity.y;
             // Braking or speed under 20 ends the drift at once, but only if the wheel has stopped
             // sliding.
@@ -80,10 +80,10 @@ public class WheelCollidersBehaviour : MonoBehaviour {
                 ScoreIncrementStop();
             }
 
-            if (!flag)
+            if (!stopQueued)
             {
-                flag = true;
-                // flag queues this delayed stop check once per gap; sliding again clears it.
+                stopQueued = true;
+                // This delayed stop check is queued once per gap; sliding again clears stopQueued.
                 Invoke("ScoreIncrementStop", 0.75f);
             }
             if (canStopScore)
@@ -130,7 +130,7 @@ public class WheelCollidersBehaviour : MonoBehaviour {
         CancelInvoke("ScoreIncrement");
         CancelInvoke("ScoreIncrementStop");
         canDriftCount = true;
-        flag1 = false;
+        driftCounted = false;
         onDrift = false;
         scoreCurrent = 0;
         scoreRate = 0;
