@@ -9,7 +9,7 @@ public class ScoreBehaviour : MonoBehaviour {
     public Text scoreTextRatio;
     public int scoreTextCurrentInText;
     private bool scoreCurrentHiden;
-    private int scoreCurrent;
+    private int scoreCurrentPeak;
     private int scoreTotal;
 
     // Use this for initialization
@@ -19,7 +19,7 @@ public class ScoreBehaviour : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// While the drift score is positive it is shown; scoreCurrent keeps the highest value
+		// While the drift score is positive it is shown; scoreCurrentPeak keeps the highest value
 		// seen.
 		if(wheelCollidersBehaviour.scoreCurrent > 0)
         {
@@ -28,9 +28,9 @@ public class ScoreBehaviour : MonoBehaviour {
             scoreTextCurrentInText = wheelCollidersBehaviour.scoreCurrent;
             // When the score has not passed its peak, the ratio label is cleared and the total
             // refreshed; the combo line below can set it again in the same frame.
-            if(scoreTextCurrentInText > scoreCurrent)
+            if(scoreTextCurrentInText > scoreCurrentPeak)
             {
-                scoreCurrent = scoreTextCurrentInText;
+                scoreCurrentPeak = scoreTextCurrentInText;
             }
             else
             {
@@ -45,7 +45,7 @@ public class ScoreBehaviour : MonoBehaviour {
         else if(scoreTextCurrent.text != string.Empty && !scoreCurrentHiden)
         {
             scoreCurrentHiden = true;
-            scoreCurrent = 0;
+            scoreCurrentPeak = 0;
             // Invoke finds the method by name, so renaming it breaks this silently.
             Invoke("ScoreTextCurrent_hide", 1f);
         }
