@@ -110,16 +110,14 @@ public class WheelCollidersBehaviour : MonoBehaviour {
     {
         // Integer division per tick: 4 s, speed 60, slip 0.4, combo 2 gives (2 + 120 + 0) / 30 * 2
         // = 8; sums under 30 give 0.
-        scoreCurrent += ((int)(driftTimeDuration / 2) + (int)((carController.speed * 2)) + (int)((WheelColliders[3].wheelSlipAmountSideways) / 2))/30 * driftCount;
+        scoreCurrent += ((int)(driftTimeDuration / 2) + (int)(carController.speed * 2) + (int)(WheelColliders[3].wheelSlipAmountSideways / 2))/30 * driftCount;
     }
 
     public void ScoreIncrementStop()
     {
+        if (!WheelColliders[3].onDrift)
         {
-            if (!WheelColliders[3].onDrift)
-            {
-                canStopScore = true;
-            }
+            canStopScore = true;
         }
     }
 
